@@ -1,0 +1,28 @@
+using Melmerix.CmdEasy.Shared.Messages.NavigationMsg;
+using Melmerix.CmdEasy.Shared.Messages.NetworkMsg;
+using Melmerix.CmdEasy.Shared.Services;
+using Melmerix.CmdEasy.Shared.Services.Interfaces;
+using Melmerix.CmdEasy.Shared.Models;
+using Melmerix.CmdEasy.Shared.Models.NetworkModels;
+using System.Net.NetworkInformation;
+using System;
+using Melmerix.CmdEasy.Shared.ViewModel;
+using CommunityToolkit.Mvvm.Messaging;
+using System.Windows;
+using Melmerix.CmdEasy.Shared.ViewModel.Interfaces;
+namespace Melmerix.CmdEasy.WPF.ViewModel;
+/// <summary>
+/// Implements IDialogViewModel, so these members are the contract any dialog host works against;
+/// keep their names and types stable.
+/// </summary>
+internal class WebViewNAViewModel : BaseViewModel, IDialogViewModel
+{
+    public string DataTemplateKey { get; }
+    /// <summary>
+    /// MinHeight and MinWidth start at 0 until a caller sets them.
+    /// </summary>
+    public double MinHeight { get; set; }
+    public double MinWidth { get; set; }
+
+    public event EventHandler<DialogResultEventArgs> RequestClose;
+}
