@@ -30,6 +30,7 @@ namespace Melmerix.CmdEasy.FileWatcher
 
             // Events stay off until EnableRaisingEvents(true) is called.
             filewatcher.Changed += OnChanged;
+            filewatcher.Renamed += OnRenamed;
 
         }
 
@@ -47,8 +48,7 @@ namespace Melmerix.CmdEasy.FileWatcher
         private void OnChanged(object source, FileSystemEventArgs e)
         {
 
-            // Only content changes are forwarded; the watcher is subscribed to Changed only
-            // anyway.
+            // Only content changes are forwarded here; renames go through OnRenamed.
             if (e.ChangeType != WatcherChangeTypes.Changed)
             {
                 return;
@@ -63,7 +63,7 @@ namespace Melmerix.CmdEasy.FileWatcher
         }
 
         /// <summary>
-        /// Not subscribed to the watcher, so renames are never reported.
+        /// Reports renames of the watched file.
         /// </summary>
         private void OnRenamed(object source, RenamedEventArgs e)
         {
