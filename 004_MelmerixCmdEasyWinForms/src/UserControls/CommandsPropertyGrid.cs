@@ -3,6 +3,7 @@ using Melmerix.CmdEasy.Shared.Messages;
 using Melmerix.CmdEasy.Shared.Messages.CommandConfiguration;
 using Melmerix.CmdEasy.Shared.ViewModel;
 using Melmerix.CmdEasy.Utilities;
+using Melmerix.CmdEasy.WinForms.Command;
 using Melmerix.CmdEasy.WinForms.ViewModel;
 
 namespace Melmerix.CmdEasy.WinForms.UserControls
@@ -30,6 +31,62 @@ namespace Melmerix.CmdEasy.WinForms.UserControls
         private ToolStripSeparator toolStripSeparator11;
         private ToolStripSeparator toolStripSeparator12;
         private ToolStripSeparator toolStripSeparator15;
+
+        /// <summary>
+        /// Mono's PropertyGrid has no DisabledItemForeColor, so it is reached through reflection and
+        /// left alone where the framework lacks it.
+        /// </summary>
+        public new Color DisabledItemForeColor
+        {
+            get { return (Color)(typeof(PropertyGrid).GetProperty(nameof(DisabledItemForeColor))?.GetValue(this) ?? Color.Empty); }
+            set { typeof(PropertyGrid).GetProperty(nameof(DisabledItemForeColor))?.SetValue(this, value); }
+        }
+
+        /// <summary>
+        /// The selected field's value, kept because Mono's grid reports the new value as e.OldValue.
+        /// </summary>
+        private object selectedItemValue;
+
+        protected override void OnSelectedGridItemChanged(SelectedGridItemChangedEventArgs e)
+        {
+            selectedItemValue = e.NewSelection?.Value;
+            base.OnSelectedGridItemChanged(e);
+        }
+
+        protected override void OnPropertyValueChanged(PropertyValueChangedEventArgs e)
+        {
+            if (e.ChangedItem == SelectedGridItem && Equals(e.OldValue, e.ChangedItem.Value))
+                e = new PropertyValueChangedEventArgs(e.ChangedItem, selectedItemValue);
+            base.OnPropertyValueChanged(e);
+            selectedItemValue = SelectedGridItem?.Value;
+        }
+
+        /// <summary>
+        /// Mono's grid selects its first item again on Refresh; the selected command is selected
+        /// once more there.
+        /// </summary>
+        public override void Refresh()
+        {
+            var selected = SelectedGridItem?.Value as CommandViewModel;
+            base.Refresh();
+            var root = SelectedGridItem;
+            while (root?.Parent != null)
+                root = root.Parent;
+            if (selected != null && root != null && SelectedGridItem.Value != selected)
+                FindItem(root, selected)?.Select();
+        }
+
+        private static GridItem FindItem(GridItem parent, object value)
+        {
+            foreach (GridItem item in parent.GridItems)
+            {
+                if (item.Value == value)
+                    return item;
+                if (item.Value is CommandCollection && FindItem(item, value) is GridItem found)
+                    return found;
+            }
+            return null;
+        }
 
         public CommandsPropertyGrid()
         {
