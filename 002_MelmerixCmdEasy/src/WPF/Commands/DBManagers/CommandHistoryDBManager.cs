@@ -1,4 +1,5 @@
 using Melmerix.CmdEasy.Shared.DataProviders.DBManagers;
+using Melmerix.CmdEasy.Shared.Models;
 using Melmerix.CmdEasy.Shared.ViewModel;
 
 namespace Melmerix.CmdEasy.WPF.Commands.DBManagers
@@ -9,6 +10,11 @@ namespace Melmerix.CmdEasy.WPF.Commands.DBManagers
     public class CommandHistoryDBManager
     {
         private readonly CommandHistoryModelManager _modelManager = new CommandHistoryModelManager();
+
+        public int Insert(CommandHistoryViewModel command)
+        {
+            return _modelManager.Insert(new CommandHistory { Command = command.Command });
+        }
 
         public List<CommandHistoryViewModel> GetAll()
         {

@@ -6,13 +6,17 @@ namespace Melmerix.CmdEasy.Shared.Services.Utils
     public static class ProcessUtils
     {
         /// <summary>
-        /// Opens a URL or a path the way the system opens it (shell execute).
+        /// Opens a URL or a path the way the system opens it: shell execute, and xdg-open on Unix,
+        /// where Mono's shell execute runs only programs.
         /// </summary>
         public static async Task LaunchUrl(string url)
         {
+            var startInfo = Environment.OSVersion.Platform == PlatformID.Unix
+                ? new ProcessStartInfo("xdg-open", string.Format("\"{0}\"", url)) { UseShellExecute = false }
+                : new ProcessStartInfo(url) { UseShellExecute = true };
             try
             {
-                await Task.Run(() => Process.Start(new ProcessStartInfo(url) { UseShellExecute = true })?.Dispose());
+                await Task.Run(() => Process.Start(startInfo)?.Dispose());
             }
             catch (Exception ex)
             {
