@@ -1,9 +1,5 @@
-using Melmerix.CmdEasy.Shared.Messages.NavigationMsg;
-using Melmerix.CmdEasy.Shared.Messages.NetworkMsg;
 using Melmerix.CmdEasy.Shared.Services;
-using Melmerix.CmdEasy.Shared.Services.Interfaces;
 using Melmerix.CmdEasy.Shared.Models;
-using Melmerix.CmdEasy.Shared.Models.NetworkModels;
 using System.Net.NetworkInformation;
 using System;
 using Melmerix.CmdEasy.Shared.ViewModel;

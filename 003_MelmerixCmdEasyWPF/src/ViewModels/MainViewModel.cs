@@ -1,36 +1,22 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 using Melmerix.CmdEasy.WPF.ViewModels.Observables;
-using Melmerix.CmdEasy.WPF.Menus;
-using Melmerix.CmdEasy.WPF.View.Pages;
-using Melmerix.CmdEasy.WPF.Controls;
-using Melmerix.CmdEasy.WPF.Controls.Buttons;   
-using Melmerix.CmdEasy.WPF.Controls.MVVMCommand;
 using Melmerix.CmdEasy.Shared.Models;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging;
 using Melmerix.CmdEasy.Shared.Messages;
+using Melmerix.CmdEasy.Shared.Messages.CommandConfiguration;
+using Melmerix.CmdEasy.Shared.Messages.CommandTerminal;
 using System.Windows.Media.Effects;
 using System.Windows;
 using Melmerix.CmdEasy.Shared.Services;
-using Melmerix.CmdEasy.WPF.Core.DataProvider;
 using Melmerix.CmdEasy.Context;
 using Melmerix.CmdEasy.Utilities;
 using Melmerix.CmdEasy.WPF.DataProviders;
-using Melmerix.CmdEasy.Shared.Models.ProductConfigModels;
-using Melmerix.CmdEasy.Shared.Providers.CmdEasyServices;
-using Melmerix.CmdEasy.Utilities.InstallerUtils;
-using Melmerix.CmdEasy.Resources;
-using Melmerix.CmdEasy.WPF.Core.Dispatcher;
-using CmdEasy;
-using Melmerix.CmdEasy.VersionUpdater.CmdEasy;
 using System.Security.Cryptography.X509Certificates;
 using System.Web;
 using Melmerix.CmdEasy.WPF.ViewModel;
-using Melmerix.CmdEasy.WPF.View.Controls;
 using Melmerix.CmdEasy.WPF.ViewModel.Observables;
-using Melmerix.CmdEasy.WPF.BackgroundServices;
-using Melmerix.CmdEasy.Shared.Providers;
 
 namespace Melmerix.CmdEasy.WPF.ViewModels
 {
@@ -89,6 +75,21 @@ namespace Melmerix.CmdEasy.WPF.ViewModels
 
         #region Public Methods
 
+        /// <summary>
+        /// Called by WindowsFormsHostBehavior once the commands grid's host is loaded.
+        /// </summary>
+        public void LoadCustomCommands()
+        {
+            WeakReferenceMessenger.Default.Send(new LoadCustomCommandsMessage());
+        }
+
+        /// <summary>
+        /// Called by WindowsFormsHostBehavior once the terminal's host is loaded.
+        /// </summary>
+        public void StartTerminal()
+        {
+            WeakReferenceMessenger.Default.Send(new StartTerminalMessage());
+        }
 
        
         /// <summary>

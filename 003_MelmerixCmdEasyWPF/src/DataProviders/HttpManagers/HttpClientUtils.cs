@@ -17,7 +17,7 @@ namespace Melmerix.CmdEasy.WPF.DataProviders.HttpManagers
         public static async Task<List<AdNetwork>> GetActiveAdNetworks()
         {
             List<AdNetwork> listAdNetworks = new List<AdNetwork>();
-            WebApiProvider apiProvider = new WebApiProvider();
+            HttpClientManager apiProvider = new HttpClientManager();
             string networksUrl = AppDataContext.AdvNetworksUrl;
             string jsonData = await apiProvider.GetJsonData(networksUrl);
             if (!string.IsNullOrEmpty(jsonData))

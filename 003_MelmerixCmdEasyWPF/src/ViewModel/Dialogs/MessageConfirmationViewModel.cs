@@ -42,8 +42,8 @@ namespace Melmerix.CmdEasy.WPF.ViewModel.Dialogs
         }
 
         /// <summary>
-        /// Every button reports through FireOKClickedHandler before the dialog closes, whatever
-        /// CommandParams holds.
+        /// CommandParams is the button's index in its panel: 0 for OK, 1 for Cancel. Only OK
+        /// reports through FireOKClickedHandler; every button closes the dialog.
         /// </summary>
         [RelayCommand]
         private async void DialogResultClick(object CommandParams)
@@ -51,7 +51,8 @@ namespace Melmerix.CmdEasy.WPF.ViewModel.Dialogs
             var index = Convert.ToInt32(CommandParams.ToString());
 
             // Raised before Close so handlers run while the dialog is still open.
-            FireOKClickedHandler?.Invoke(this, new EventArgs());
+            if (index == 0)
+                FireOKClickedHandler?.Invoke(this, new EventArgs());
             Close();
         }
         #endregion

@@ -1,11 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using Melmerix.CmdEasy.WPF.Controls.Buttons;
-using Melmerix.CmdEasy.WPF.Controls.MVVMCommand;
-using Melmerix.CmdEasy.WPF.Controls;
 using System.Windows.Media;
-using Melmerix.CmdEasy.WPF.DataProvider;
-using Melmerix.CmdEasy.WPF.Utilities;
-using Melmerix.CmdEasy.WPF.Core.DataProvider;
 using System.Windows.Controls;
 
 namespace Melmerix.CmdEasy.WPF.ViewModel.Observables

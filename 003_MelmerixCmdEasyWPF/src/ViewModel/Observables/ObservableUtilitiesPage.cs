@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using Microsoft.VisualBasic;
 using Melmerix.CmdEasy.WPF.ViewModel;
-using Melmerix.CmdEasy.WPF.Controls;
 
 namespace Melmerix.CmdEasy.WPF.ViewModel.Observables
 {

@@ -1,0 +1,44 @@
+using System.Windows;
+using CommunityToolkit.Mvvm.Messaging;
+using Melmerix.CmdEasy.Shared.Messages.CommandTerminal;
+using Melmerix.CmdEasy.WPF.ViewModel;
+using Melmerix.CmdEasy.WPF.ViewModel.AdManager;
+using Melmerix.CmdEasy.WPF.ViewModels;
+using Melmerix.CmdEasy.WPF.Views;
+
+namespace Melmerix.CmdEasy.WPF
+{
+    /// <summary>
+    /// The commands grid and the terminal side by side. The messenger holds its recipients weakly,
+    /// so the wrapper and the register are kept in fields for the window's life.
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        private readonly DialogService dialogService = new DialogService();
+        private readonly MessageBoxWrapper messageBoxWrapper;
+        private readonly MessageRegister messageRegister = new MessageRegister();
+        private readonly AppUpdateManager appUpdateManager;
+        private readonly AdsGenerator adsGenerator;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+
+            messageBoxWrapper = new MessageBoxWrapper(dialogService);
+            messageBoxWrapper.RegisterMessageBoxEvents();
+            messageRegister.RegisterMessages();
+
+            appUpdateManager = new AppUpdateManager(dialogService);
+            _ = appUpdateManager.CheckAppUpdatesAvailable();
+
+            adsGenerator = new AdsGenerator(this);
+            _ = adsGenerator.GenerateAds();
+
+            Closing += (sender, e) =>
+            {
+                WeakReferenceMessenger.Default.Send(new CloseTerminalMessage());
+                adsGenerator.CloseAds();
+            };
+        }
+    }
+}
