@@ -62,30 +62,37 @@ namespace Melmerix.CmdEasy.WinForms.UserControls
         }
 
         /// <summary>
-        /// Mono's grid selects its first item again on Refresh; the selected command is selected
-        /// once more there.
+        /// Mono's grid collapses all and selects its first item again on Refresh; there the
+        /// commands are expanded as before and the selected command is selected once more.
         /// </summary>
         public override void Refresh()
         {
-            var selected = SelectedGridItem?.Value as CommandViewModel;
+            var expanded = CommandsItem()?.Expanded == true;
+            var selected = SelectedGridItem?.Value;
             base.Refresh();
+            var commands = CommandsItem();
+            if (commands == null || SelectedGridItem.Value == selected)
+                return;
+            commands.Expanded = expanded;
+            (commands.Value == selected ? commands : commands.GridItems.Cast<GridItem>().FirstOrDefault(i => i.Value == selected))?.Select();
+        }
+
+        private GridItem CommandsItem()
+        {
             var root = SelectedGridItem;
             while (root?.Parent != null)
                 root = root.Parent;
-            if (selected != null && root != null && SelectedGridItem.Value != selected)
-                FindItem(root, selected)?.Select();
+            return root?.GridItems.Cast<GridItem>().FirstOrDefault(i => i.Value is CommandCollection);
         }
 
-        private static GridItem FindItem(GridItem parent, object value)
+        /// <summary>
+        /// Mono's grid has a menu of its own (Reset, Description) that would show instead of the
+        /// commands menu; it is taken off.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
         {
-            foreach (GridItem item in parent.GridItems)
-            {
-                if (item.Value == value)
-                    return item;
-                if (item.Value is CommandCollection && FindItem(item, value) is GridItem found)
-                    return found;
-            }
-            return null;
+            base.OnHandleCreated(e);
+            ContextMenu = null;
         }
 
         public CommandsPropertyGrid()
