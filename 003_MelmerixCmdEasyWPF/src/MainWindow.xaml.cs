@@ -2,9 +2,11 @@ using System.Windows;
 using CommunityToolkit.Mvvm.Messaging;
 using Melmerix.CmdEasy.Shared.Messages.CommandTerminal;
 using Melmerix.CmdEasy.WPF.ViewModel;
+using Melmerix.CmdEasy.WPF.ViewModel.Dialogs;
 using Melmerix.CmdEasy.WPF.ViewModel.AdManager;
 using Melmerix.CmdEasy.WPF.ViewModels;
 using Melmerix.CmdEasy.WPF.Views;
+using Utilities;
 
 namespace Melmerix.CmdEasy.WPF
 {
@@ -16,7 +18,7 @@ namespace Melmerix.CmdEasy.WPF
     {
         private readonly DialogService dialogService = new DialogService();
         private readonly MessageBoxWrapper messageBoxWrapper;
-        private readonly MessageRegister messageRegister = new MessageRegister();
+        private readonly MessageRegister messageRegister;
         private readonly AppUpdateManager appUpdateManager;
         private readonly AdsGenerator adsGenerator;
 
@@ -26,6 +28,7 @@ namespace Melmerix.CmdEasy.WPF
 
             messageBoxWrapper = new MessageBoxWrapper(dialogService);
             messageBoxWrapper.RegisterMessageBoxEvents();
+            messageRegister = new MessageRegister(dialogService);
             messageRegister.RegisterMessages();
 
             appUpdateManager = new AppUpdateManager(dialogService);
@@ -39,6 +42,22 @@ namespace Melmerix.CmdEasy.WPF
                 WeakReferenceMessenger.Default.Send(new CloseTerminalMessage());
                 adsGenerator.CloseAds();
             };
+        }
+
+        /// <summary>
+        /// Opens the Windows commands page, or, without the WebView2 runtime, tells that it is
+        /// needed.
+        /// </summary>
+        private void WindowsCommandsButton_Click(object sender, RoutedEventArgs e)
+        {
+            if (RegistryUtils.WebView2CoreExists())
+            {
+                dialogService.Show(new WindowsCommandsViewModel());
+            }
+            else
+            {
+                dialogService.ShowDialog(new WebViewNAViewModel());
+            }
         }
     }
 }

@@ -13,7 +13,8 @@ namespace MainWindowStandIn
 {
     public class MainWindowStandIn : Form
     {
-        private readonly MessageRegister messageRegister = new MessageRegister();
+        // No dialog service here, so the terminal's command history screen (WPF) does not open.
+        private readonly MessageRegister messageRegister = new MessageRegister(null);
 
         public MainWindowStandIn()
         {

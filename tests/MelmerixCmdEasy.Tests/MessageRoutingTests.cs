@@ -34,15 +34,17 @@ namespace MelmerixCmdEasy.Tests
             }
         }
 
-        private readonly CommandsPropertyGrid grid = new CommandsPropertyGrid { Dock = DockStyle.Fill };
+        private readonly CommandsPropertyGrid grid = new CommandsPropertyGrid { Dock = DockStyle.Left };
+        private readonly CommandTerminal terminal = new CommandTerminal { Dock = DockStyle.Fill };
         private readonly WinFormsHost host;
-        private readonly MessageRegister register = new MessageRegister();
         private readonly RecordingDialogService dialogs = new RecordingDialogService();
+        private readonly MessageRegister register;
         private readonly MessageBoxWrapper wrapper;
 
         public MessageRoutingTests()
         {
-            host = new WinFormsHost(grid);
+            host = new WinFormsHost(terminal, grid);
+            register = new MessageRegister(dialogs);
             register.RegisterMessages();
             wrapper = new MessageBoxWrapper(dialogs);
             wrapper.RegisterMessageBoxEvents();
@@ -92,6 +94,23 @@ namespace MelmerixCmdEasy.Tests
             Click("insertTerminalToolStripMenuItem");
 
             Assert.Equal(((CommandViewModel)grid.SelectedGridItem.Value).Alias, inserted.Single());
+        }
+
+        [Fact]
+        public void HistoryScreenListsTheHistoryAndSendsAPickedCommandToTheTerminal()
+        {
+            new CommandHistoryDBManager().Insert(new CommandHistoryViewModel { Command = "dir /s" });
+
+            terminal.ContextMenuStrip.Items["commandHistoryToolStripMenuItem"].PerformClick();
+
+            var screen = (CommandsHistoryViewModel)dialogs.Shown.Single();
+            Assert.Equal("CommandsHistoryControl", screen.DataTemplateKey);
+            Assert.Equal("dir /s", screen.CommandsHistory.Single().Command);
+            var closed = false;
+            screen.RequestClose += (sender, args) => closed = true;
+            screen.InsertCommandCommand.Execute("dir /s");
+            Assert.Equal("dir /s", terminal.Controls.OfType<TextBox>().Single().Text);
+            Assert.True(closed);
         }
 
         [Fact]

@@ -5,16 +5,26 @@ using Melmerix.CmdEasy.Shared.Messages.CommandConfiguration;
 using Melmerix.CmdEasy.Shared.Messages.CommandTerminal;
 using Melmerix.CmdEasy.Shared.Messages.Routing;
 using Melmerix.CmdEasy.Shared.ViewModel.Enums;
+using Melmerix.CmdEasy.Shared.ViewModel.Interfaces;
 using Melmerix.CmdEasy.Utilities;
+using Melmerix.CmdEasy.WPF.ViewModel.Dialogs;
 
 namespace Melmerix.CmdEasy.WPF.ViewModels
 {
     /// <summary>
     /// Answers the Route... messages that the commands grid's menu sends: it asks before deleting,
-    /// picks a file to add, and sends the selected command to the terminal.
+    /// picks a file to add, and sends the selected command to the terminal. It also shows the
+    /// terminal's command history through the dialog service, where there is one.
     /// </summary>
     public  class MessageRegister
     {
+        private readonly IDialogService _dialogService;
+
+        public MessageRegister(IDialogService dialogService)
+        {
+            _dialogService = dialogService;
+        }
+
         /// <summary>
         /// Call once per instance, and keep the instance: the messenger holds it weakly.
         /// </summary>
@@ -23,6 +33,7 @@ namespace Melmerix.CmdEasy.WPF.ViewModels
             RegisterDeleteEvents();
             RegisterAddFileEvent();
             RegisterInsertTerminalEvent();
+            RegisterCommandHistoryEvent();
         }
 
         private void RegisterDeleteEvents()
@@ -84,6 +95,14 @@ namespace Melmerix.CmdEasy.WPF.ViewModels
                 {
                     WeakReferenceMessenger.Default.Send(new InsertCommandToTerminalMessage { Command = alias });
                 }
+            });
+        }
+
+        private void RegisterCommandHistoryEvent()
+        {
+            WeakReferenceMessenger.Default.Register<ShowCommandHistoryScreenMessage>(this, (r, m) =>
+            {
+                _dialogService?.ShowDialog(new CommandsHistoryViewModel());
             });
         }
     }

@@ -1,5 +1,6 @@
 using System.Reflection;
 using System.Windows.Controls;
+using System.Windows.Media.Imaging;
 using Melmerix.CmdEasy.Context;
 using Melmerix.CmdEasy.WPF.Core;
 
@@ -24,9 +25,18 @@ namespace Melmerix.CmdEasy.WPF.Core.Utilities
                 string embedded_resource_name = string.Format("Melmerix.CmdEasy.WPF.Resources.{0}", filename);
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 var resources = assembly.GetManifestResourceNames();
-                // Returns null when no resource has that exact name; the result is always null
-                // regardless of the stream.
+                // Null when no resource has that exact name, and the method returns null then.
                 var img_upgrade = assembly.GetManifestResourceStream(embedded_resource_name);
+                if (img_upgrade != null)
+                {
+                    var bitmap = new BitmapImage();
+                    bitmap.BeginInit();
+                    bitmap.StreamSource = img_upgrade;
+                    bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                    bitmap.EndInit();
+                    img_upgrade.Dispose();
+                    return new Image { Source = bitmap };
+                }
 
             }
             catch (Exception ex)
