@@ -86,8 +86,11 @@ namespace MelmerixCmdEasy.Tests
         public void AddCommandMessageNeedsNameAliasAndPath()
         {
             LoadSaved("alpha");
+            CommandsItem().Select();
             WeakReferenceMessenger.Default.Send(new AddCommandMessage { Name = "notes", Alias = "nt", Path = "/tmp/notes.txt" });
             WeakReferenceMessenger.Default.Send(new AddCommandMessage { Name = "nopath", Alias = "np", Path = "" });
+
+            Assert.True(CommandsItem().Expanded);
 
             Assert.Equal(new[] { "alpha", "notes" }, Shown());
             Assert.Equal(new[] { "alpha", "notes" }, db.GetAll().Select(c => c.Name).OrderBy(n => n));

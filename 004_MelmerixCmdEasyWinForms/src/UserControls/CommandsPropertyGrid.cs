@@ -71,10 +71,11 @@ namespace Melmerix.CmdEasy.WinForms.UserControls
             var selected = SelectedGridItem?.Value;
             base.Refresh();
             var commands = CommandsItem();
-            if (commands == null || SelectedGridItem.Value == selected)
+            if (commands == null)
                 return;
             commands.Expanded = expanded;
-            (commands.Value == selected ? commands : commands.GridItems.Cast<GridItem>().FirstOrDefault(i => i.Value == selected))?.Select();
+            if (SelectedGridItem.Value != selected)
+                (commands.Value == selected ? commands : commands.GridItems.Cast<GridItem>().FirstOrDefault(i => i.Value == selected))?.Select();
         }
 
         private GridItem CommandsItem()
