@@ -62,10 +62,13 @@ public class LiteDBProvider
             using var db = new LiteDatabase(ConnectionString);
             var tablename = GetTable(typeof(T).Name);
             ILiteCollection<T> col = db.GetCollection<T>(tablename);
-            // The delete and the insert are separate operations, so a failure in the insert leaves
-            // the old record already gone. A missing DeleteId does not stop the insert.
+            // The delete and the insert share one transaction, so a failure in the insert keeps
+            // the old record. A missing DeleteId does not stop the insert.
+            db.BeginTrans();
             col.Delete(DeleteId);
-            return col.Insert(value);
+            var id = col.Insert(value);
+            db.Commit();
+            return id;
         }
         catch (Exception ex)
         {
@@ -100,8 +103,9 @@ public class LiteDBProvider
             using var db = new LiteDatabase(ConnectionString);
             var tablename = GetTable(typeof(T).Name);
             ILiteCollection<T> col = db.GetCollection<T>(tablename);
-            // The collection is cleared first, so if the upsert fails the table stays empty and
-            // the method returns an empty list.
+            // The clear and the upsert share one transaction, so if the upsert fails the stored
+            // records stay and the method returns an empty list.
+            db.BeginTrans();
             col.DeleteAll();
             // Only re-reads when something was written. The returned list comes from the database,
             // so it carries any ids LiteDB assigned.
@@ -113,6 +117,7 @@ public class LiteDBProvider
                     dbValues = dbValueList.ToList();
                 }
             }
+            db.Commit();
             return dbValues;
         }
         catch (Exception ex)

@@ -36,10 +36,10 @@ namespace Melmerix.CmdEasy.WPF.Views
 			/// </summary>
 			static Dictionary<ViewModel.MessageBoxType, string> _mappings = new Dictionary<ViewModel.MessageBoxType, string>() 
 			   {
-					{ViewModel.MessageBoxType.Error, @"pack://application:,,/Melmerix.CmdEasy.WPF.Resources;Component/Images/error.png"},
-					{ViewModel.MessageBoxType.Info, @"pack://application:,,/Melmerix.CmdEasy.WPF.Resources;Component/Images/info.png"},
-					{ViewModel.MessageBoxType.Question, @"pack://application:,,/Melmerix.CmdEasy.WPF.Resources;Component/Images/question.png"},
-					{ViewModel.MessageBoxType.Warning, @"pack://application:,,/Melmerix.CmdEasy.WPF.Resources;Component/Images/warning.png"}
+					{ViewModel.MessageBoxType.Error, @"pack://application:,,,/Melmerix.CmdEasy.WPF.Resources;Component/Images/error.png"},
+					{ViewModel.MessageBoxType.Info, @"pack://application:,,,/Melmerix.CmdEasy.WPF.Resources;Component/Images/info.png"},
+					{ViewModel.MessageBoxType.Question, @"pack://application:,,,/Melmerix.CmdEasy.WPF.Resources;Component/Images/question.png"},
+					{ViewModel.MessageBoxType.Warning, @"pack://application:,,,/Melmerix.CmdEasy.WPF.Resources;Component/Images/warning.png"}
 				};
 		}
 		

@@ -22,6 +22,9 @@ namespace MelmerixCmdEasy.Tests
             var replaced = manager.DeleteAndInsert(first, new CommandHistory { Command = "ver" });
             Assert.Null(manager.Get(first));
             Assert.Equal(new[] { "cls", "ver" }, manager.GetAll().Select(h => h.Command).OrderBy(c => c));
+            // A failed insert keeps the record that was to be replaced.
+            Assert.Equal(-1, manager.DeleteAndInsert(second, null));
+            Assert.Equal("cls", manager.Get(second).Command);
 
             Assert.True(manager.Delete(second));
             Assert.Equal(replaced, manager.GetAll().Single().Id);
@@ -50,6 +53,9 @@ namespace MelmerixCmdEasy.Tests
             var replaced = manager.DeleteAllAndInsertBulk(new List<CommandSettings> { new CommandSettings { Name = "c", Alias = "c", Path = "c" } });
             Assert.Equal("c", replaced.Single().Name);
             Assert.True(replaced.Single().Id > 0);
+            // A failed replace keeps the stored commands.
+            Assert.Empty(manager.DeleteAllAndInsertBulk(new List<CommandSettings> { new CommandSettings { Name = "d", Alias = "d", Path = "d" }, null }));
+            Assert.Equal("c", manager.GetAll().Single().Name);
             Assert.Equal(1, manager.DeleteAll());
             Assert.Empty(manager.GetAll());
         }
