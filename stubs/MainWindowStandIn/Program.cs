@@ -1,4 +1,4 @@
-// Stand-in for the WPF MainWindow (003_MelmerixCmdEasyWPF), which Mono cannot run. It does the
+// Stand-in for the WPF MainWindow (MelmerixCmdEasyWPF), which Mono cannot run. It does the
 // MainWindow's part and no more: the commands grid and the terminal side by side, the real
 // MessageRegister, and the alerts and confirmations that the WPF DialogService would show, here
 // as message boxes (the callback of a confirmation runs on OK only).
