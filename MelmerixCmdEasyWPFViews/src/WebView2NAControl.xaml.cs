@@ -6,7 +6,7 @@ public partial class WebView2NAControl : UserControl
 {
     public WebView2NAControl()
     {
-        // The class name must match x:Class in WebView2NAControl.xaml, not this file's name.
+        // The class name must match x:Class in WebView2NAControl.xaml.
         InitializeComponent();
     }
 }
