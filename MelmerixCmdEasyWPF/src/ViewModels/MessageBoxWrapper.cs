@@ -1,6 +1,7 @@
 using CommunityToolkit.Mvvm.Messaging;
 using Melmerix.CmdEasy.Shared.Messages;
 using Melmerix.CmdEasy.Shared.ViewModel;
+using Melmerix.CmdEasy.Shared.ViewModel.Enums;
 using Melmerix.CmdEasy.Shared.ViewModel.Interfaces;
 using Melmerix.CmdEasy.WPF.ViewModel;
 using Melmerix.CmdEasy.WPF.ViewModel.Dialogs;
@@ -87,16 +88,16 @@ namespace Melmerix.CmdEasy.WPF.ViewModels
             MessageBoxType type = MessageBoxType.Done;
             switch (typevalue)
             {
-                case 1:
+                case AlertTypes.Warning:
                     type = MessageBoxType.Warning;
                     break;
-                case 2:
+                case AlertTypes.Error:
                     type = MessageBoxType.Error;
                     break;
-                case 3:
+                case AlertTypes.Info:
                     type = MessageBoxType.Info;
                     break;
-                case 4:
+                case AlertTypes.Danger:
                     type = MessageBoxType.Danger;
                     break;
                 default:
