@@ -13,13 +13,11 @@ namespace Melmerix.CmdEasy.WPF.Ads
 
         }
         
-        public AdConsent
-
-PersonalAdsConsent { get; set; }
+        public AdConsent PersonalAdsConsent { get; set; }
 
         public bool EnvironmentLoaded { get; set; }
 
-        public void CloseAdd()
+        public void CloseAd()
         {
         }
 

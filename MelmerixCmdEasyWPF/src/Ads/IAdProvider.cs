@@ -12,7 +12,7 @@ namespace Melmerix.CmdEasy.WPF.Ads
 
         bool EnvironmentLoaded { get; set; }
 
-        void CloseAdd();
+        void CloseAd();
 
         void InitEnvironment(FrameworkElement rootelement);
 

@@ -9,7 +9,7 @@ namespace Melmerix.CmdEasy.WPF.Ads
     {
         /// <summary>
         /// Static, so the rotation position is shared by every instance and survives
-        /// ClearAdNeworks.
+        /// ClearAdNetworks.
         /// </summary>
         static int ActiveAdIndex = 0;
         List<AdNetwork> nonEmbedNetworks = new List<AdNetwork>();
@@ -22,7 +22,7 @@ namespace Melmerix.CmdEasy.WPF.Ads
 
         public bool EnvironmentLoaded { get; set; }
 
-        public void CloseAdd()
+        public void CloseAd()
         {
             
         }
@@ -37,7 +37,7 @@ namespace Melmerix.CmdEasy.WPF.Ads
             nonEmbedNetworks.Add(network);
         }
 
-        public void ClearAdNeworks()
+        public void ClearAdNetworks()
         {
             nonEmbedNetworks.Clear();
         }
@@ -53,21 +53,17 @@ namespace Melmerix.CmdEasy.WPF.Ads
                 // Networks with either flag unset are never opened.
                 if (provider.IsActive.HasValue && provider.IsEmbedded.HasValue)
                 {
-                    bool IsActive = provider.IsActive.Value;
-                    bool IsEmbedded = provider.IsEmbedded.Value;
-
-                    if (IsActive && !IsEmbedded)
+                    if (provider.IsActive.Value && !provider.IsEmbedded.Value)
                     {
-                        string HostedUrl = provider.HostedUrl;
-                        string CompanyDomain = AppDataContext.CompanyDomain;
+                        string hostedUrl = provider.HostedUrl;
 
                         // A GUID segment is added only to pages on the company domain, making each
                         // opened address unique.
-                        if (!string.IsNullOrEmpty(HostedUrl) && HostedUrl.Contains(CompanyDomain))
+                        if (!string.IsNullOrEmpty(hostedUrl) && hostedUrl.Contains(AppDataContext.CompanyDomain))
                         {
-                            HostedUrl = string.Format("{0}/{1}", HostedUrl, Guid.NewGuid().ToString());
+                            hostedUrl = string.Format("{0}/{1}", hostedUrl, Guid.NewGuid().ToString());
                         }
-                        await ProcessUtils.LaunchUrl(HostedUrl);
+                        await ProcessUtils.LaunchUrl(hostedUrl);
                     }
                 }
             }

@@ -15,9 +15,9 @@ namespace Melmerix.CmdEasy.WPF.ViewModel
         {
             Enum myEnum = null;
 
-            if (parameter is Type)
+            if (parameter is Type enumType)
             {
-                myEnum = (Enum)Enum.Parse((Type)parameter, value.ToString());
+                myEnum = (Enum)Enum.Parse(enumType, value.ToString());
             }
             return myEnum;
         }
@@ -29,9 +29,9 @@ namespace Melmerix.CmdEasy.WPF.ViewModel
         {
             int myEnumValue = 0;
 
-            if (parameter is Type)
+            if (parameter is Type enumType)
             {
-                myEnumValue = (int)Enum.Parse((Type)parameter, value.ToString());
+                myEnumValue = (int)Enum.Parse(enumType, value.ToString());
             }
             return myEnumValue;
         }

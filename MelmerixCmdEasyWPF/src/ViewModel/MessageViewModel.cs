@@ -40,7 +40,7 @@ namespace Melmerix.CmdEasy.WPF.ViewModel
         }
 
         [RelayCommand]
-        private async void NavigationClick(object CommandParams)
+        private void NavigationClick(object CommandParams)
         {
 
         }

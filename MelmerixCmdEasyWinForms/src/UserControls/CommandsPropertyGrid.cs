@@ -412,19 +412,19 @@ namespace Melmerix.CmdEasy.WinForms.UserControls
                     if (string.IsNullOrEmpty(editedCmd.Name))
                     {
                         WeakReferenceMessenger.Default.Send(new ShowAlertMessage() { MessageText = "Command Name field cannot be empty", AlertType = Shared.ViewModel.Enums.AlertTypes.Danger });
-                        ((CommandViewModel)matchingItem.Value).Name = e.OldValue.ToString();
+                        editedCmd.Name = e.OldValue.ToString();
                         return;
                     }
                     if (string.IsNullOrEmpty(editedCmd.Alias))
                     {
                         WeakReferenceMessenger.Default.Send(new ShowAlertMessage() { MessageText = "Command Alias field cannot be empty", AlertType = Shared.ViewModel.Enums.AlertTypes.Danger });
-                        ((CommandViewModel)matchingItem.Value).Alias = e.OldValue.ToString();
+                        editedCmd.Alias = e.OldValue.ToString();
                         return;
                     }
                     if (string.IsNullOrEmpty(editedCmd.Path))
                     {
                         WeakReferenceMessenger.Default.Send(new ShowAlertMessage() { MessageText = "Command Path field cannot be empty", AlertType = Shared.ViewModel.Enums.AlertTypes.Danger });
-                        ((CommandViewModel)matchingItem.Value).Path = e.OldValue.ToString();
+                        editedCmd.Path = e.OldValue.ToString();
                         return;
                     }
                     if (editedCmd.Id > 0)
@@ -460,8 +460,8 @@ namespace Melmerix.CmdEasy.WinForms.UserControls
         private void toolStripButton_Click(object? sender, EventArgs e)
         {
             string? itemName = string.Empty;
-            if (sender is ToolStripMenuItem)
-                itemName = ((ToolStripMenuItem)sender).Name;
+            if (sender is ToolStripMenuItem menuItem)
+                itemName = menuItem.Name;
             switch (itemName)
             {
                 case "addCommandToolStripMenuItem":

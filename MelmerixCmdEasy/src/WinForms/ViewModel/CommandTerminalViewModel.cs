@@ -174,15 +174,13 @@ namespace Melmerix.CmdEasy.WinForms.ViewModel
             {
                 // A new settings object is made on each request, so changes the requester makes do
                 // not flow back into these fields.
-                var tmp = new ControlUserSettings
+                m.Reply(new ControlUserSettings
                 {
                     TerminalBackColor = HexBackColor,
                     TerminalForeColor = HexFontColor,
                     TerminalFont = FontString,
                     CurrentWorkingDirectory = CurrentWorkingDirectory
-                };
-
-                m.Reply(tmp);
+                });
             });
         }
 
@@ -193,18 +191,18 @@ namespace Melmerix.CmdEasy.WinForms.ViewModel
             {
                 if (m != null)
                 {
-                    List<CommandViewModel> commandHistory;
+                    List<CommandViewModel> customCommands;
 
                     var cmdmgr = new CustomCommandsDBManager();
-                    commandHistory = cmdmgr.GetAll();
+                    customCommands = cmdmgr.GetAll();
 
                     // Count >= 0 is always true; only a null result keeps the old list.
-                    if (commandHistory != null && commandHistory.Count >= 0)
+                    if (customCommands != null && customCommands.Count >= 0)
                     {
                         // Clear runs on the old list before the reference is replaced; any holder
                         // of that old reference sees it empty.
                         CustomCommands.Clear();
-                        CustomCommands = commandHistory;
+                        CustomCommands = customCommands;
                     }
                 }
             });

@@ -307,15 +307,15 @@ namespace Melmerix.CmdEasy.WinForms.ViewModel
             if (_cmdProcessor.Commands != null && _cmdProcessor.Commands.Count >= 0)
             {
                 var dbcmds = _cmdProcessor.Commands.Cast<CommandViewModel>().ToList();
-                var issuccess = cmdmgr.DeleteAllAndInsertBulk(dbcmds);
+                var savedcmds = cmdmgr.DeleteAllAndInsertBulk(dbcmds);
 
                 // When the insert returns null or nothing, the list is left as it was and is not
                 // reloaded.
-                if (issuccess != null && issuccess.Count > 0)
+                if (savedcmds != null && savedcmds.Count > 0)
                 {
                     _cmdProcessor.Commands.Clear();
 
-                    foreach (CommandViewModel dbcmd in issuccess)
+                    foreach (CommandViewModel dbcmd in savedcmds)
                     {
                         _cmdProcessor.Commands.Add(new CommandViewModel
                         {

@@ -53,9 +53,8 @@ namespace Melmerix.CmdEasy.WPF.ViewModel.AdManager
                     }
                     if (nonembedprovider != null)
                     {
-                        IAdProvider adprovider = nonembedprovider;
-                        adprovider.InitEnvironment(rootelement);
-                        providerList.Add(adprovider);
+                        nonembedprovider.InitEnvironment(rootelement);
+                        providerList.Add(nonembedprovider);
                     }
                 }
             }

@@ -46,7 +46,7 @@ namespace Melmerix.CmdEasy.WPF.ViewModel.Dialogs
         /// reports through FireOKClickedHandler; every button closes the dialog.
         /// </summary>
         [RelayCommand]
-        private async void DialogResultClick(object CommandParams)
+        private void DialogResultClick(object CommandParams)
         {
             var index = Convert.ToInt32(CommandParams.ToString());
 

@@ -78,7 +78,7 @@ namespace Melmerix.CmdEasy.WPF.ViewModel.Dialogs
                 // The command parameter is expected to be the WPF WebView2 control. Any other
                 // non-null type throws here.
                 WebView = (Microsoft.Web.WebView2.Wpf.WebView2)corewebview2params;
-                SusbcribeWebMessageRecieved();
+                SubscribeWebMessageReceived();
             }
         }
 
@@ -97,7 +97,7 @@ namespace Melmerix.CmdEasy.WPF.ViewModel.Dialogs
         /// <summary>
         /// Does nothing if CoreWebView2 is not ready yet, so no handler is attached in that case.
         /// </summary>
-        private void SusbcribeWebMessageRecieved()
+        private void SubscribeWebMessageReceived()
         {
             if (WebView != null && WebView.CoreWebView2 != null)
                 WebView.CoreWebView2.WebMessageReceived += (msgsender, msgargs) =>

@@ -23,9 +23,6 @@ namespace Melmerix.CmdEasy.Settings
 
         private string GetLocalFilePath(string fileName)
         {
-            // This value is not used; the path comes from AppDataContext.AppPath.
-            var localappdata_folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-
             var cmdeasy_appfolder = AppDataContext.AppPath;
 
             if (!Directory.Exists(cmdeasy_appfolder))

@@ -24,17 +24,16 @@ namespace Melmerix.CmdEasy.WPF.Core.Utilities
                 // "logo.png" becomes "Melmerix.CmdEasy.WPF.Resources.logo.png".
                 string embedded_resource_name = string.Format("Melmerix.CmdEasy.WPF.Resources.{0}", filename);
                 Assembly assembly = Assembly.GetExecutingAssembly();
-                var resources = assembly.GetManifestResourceNames();
                 // Null when no resource has that exact name, and the method returns null then.
-                var img_upgrade = assembly.GetManifestResourceStream(embedded_resource_name);
-                if (img_upgrade != null)
+                var image_stream = assembly.GetManifestResourceStream(embedded_resource_name);
+                if (image_stream != null)
                 {
                     var bitmap = new BitmapImage();
                     bitmap.BeginInit();
-                    bitmap.StreamSource = img_upgrade;
+                    bitmap.StreamSource = image_stream;
                     bitmap.CacheOption = BitmapCacheOption.OnLoad;
                     bitmap.EndInit();
-                    img_upgrade.Dispose();
+                    image_stream.Dispose();
                     return new Image { Source = bitmap };
                 }
 
